@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using SMLite;
 using System;
 using UMKBNeedStuff;
 using UMKBNeedStuff.Requests.UMKB;

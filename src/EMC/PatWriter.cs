@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using ECPLib.Common.Events.ViewModels.LightView;
-using ECPLib.Common.Events.ViewModels.ValueObjects;
 using ECPLib.Common.Patient.Models;
 using MongoDB.Bson;
 using MongoDB.Driver;
@@ -13,7 +11,6 @@ using UMKBRequests.EMC.Requests;
 using UMKBRequests.EMC.Responses;
 using UMKBRequests.Modelling.U_AUD_Lib;
 using UMKBRequests.EMC.ClassLib.CmmnMethods;
-using ECPLib.Common.Patient.ValueObjects;
 
 namespace UMKBRequests.EMC
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
 using UMKBNeedStuff;
-using SMLite;
 using SMLite.Models;
 
 namespace UMKBRequests.Methods

@@ -1,8 +1,6 @@
-using SMCommonUtils.Models;
 using System;
 using System.Collections.Generic;
 using UMKBRequests.EMC.Requests;
-using UMKBRequests.Models.GEnums;
 
 namespace UMKBRequests.EMC.ClassLib
 {

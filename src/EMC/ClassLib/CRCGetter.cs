@@ -4,14 +4,10 @@ using ECPLib.EMCs;
 using MongoDB.Bson;
 using MongoDB.Driver;
 using Newtonsoft.Json.Linq;
-using SMCommonUtils;
-using SMCommonUtils.MongoDB;
-using SMLite.MongoDB;
 using System;
 using System.Collections.Generic;
 using UMKBRequests.EMC.Requests;
 using UMKBRequests.Models.API.Codes;
-using UMKBRequests.Models.GViewModels;
 
 namespace UMKBRequests.EMC.ClassLib
 {
@@ -60,9 +56,10 @@ namespace UMKBRequests.EMC.ClassLib
     {
         /// <summary>
         /// Builds a status protocol and attaches disease, co-disease, allergy and anthropometry
-        /// protocols to it as children; nothing here writes them to the store.
+        /// protocols to it as children; nothing here writes them to the store. Returns the five,
+        /// status first.
         /// </summary>
-        public static void DoConvertation(CheckLog CL, Patient Pat,
+        public static List<EMCProtoM> DoConvertation(CheckLog CL, Patient Pat,
             Permit permit, ECPLib.ClinicalGuide.Models.AnswerChecker AC)
         {
 
@@ -72,7 +69,8 @@ namespace UMKBRequests.EMC.ClassLib
                 author = (ulong)CRCConstsLib.GetIdFromL(CL.doctor_id),
                 lpu = CRCConstsLib.GetIdFromL(CL.clinic_id),
                 patient = (ulong)CRCConstsLib.GetIdFromL(Pat.id),
-                time = DateTime.UtcNow
+                time = DateTime.UtcNow,
+                subproto = new List<string>()
             };
             PcStatus.GenerateId();
             EMCProtoM PsDesigse = new EMCProtoM()
@@ -81,7 +79,8 @@ namespace UMKBRequests.EMC.ClassLib
                 author = (ulong)CRCConstsLib.GetIdFromL(CL.doctor_id),
                 lpu = CRCConstsLib.GetIdFromL(CL.clinic_id),
                 patient = (ulong)CRCConstsLib.GetIdFromL(Pat.id),
-                time = DateTime.UtcNow
+                time = DateTime.UtcNow,
+                subjects = new List<EMCSubject>()
             };
 
             // Each unparsable concept adds a null subject, because ConceptToSubj returns null for
@@ -97,7 +96,8 @@ namespace UMKBRequests.EMC.ClassLib
                 author = (ulong)CRCConstsLib.GetIdFromL(CL.doctor_id),
                 lpu = CRCConstsLib.GetIdFromL(CL.clinic_id),
                 patient = (ulong)CRCConstsLib.GetIdFromL(Pat.id),
-                time = DateTime.UtcNow
+                time = DateTime.UtcNow,
+                subjects = new List<EMCSubject>()
             };
             foreach (Concept ov in Pat.co_disease)
             {
@@ -110,7 +110,8 @@ namespace UMKBRequests.EMC.ClassLib
                 author = (ulong)CRCConstsLib.GetIdFromL(CL.doctor_id),
                 lpu = CRCConstsLib.GetIdFromL(CL.clinic_id),
                 patient = (ulong)CRCConstsLib.GetIdFromL(Pat.id),
-                time = DateTime.UtcNow
+                time = DateTime.UtcNow,
+                subjects = new List<EMCSubject>()
             };
             foreach (Concept ov in Pat.allergy)
             {
@@ -158,11 +159,13 @@ namespace UMKBRequests.EMC.ClassLib
                 level = 3004,
                 valueTable = new List<EMCValTab>() { EMCVTVA1 }
             });
+            PcAnthropom.GenerateId();
             // The "-1" arguments are passed to every child alike.
-            PcStatus.AddSubToParent(PsDesigse, "-1", "-1");
-            PcStatus.AddSubToParent(PsDesigseB, "-1", "-1");
-            PcStatus.AddSubToParent(PcAlergy, "-1", "-1");
-            PcStatus.AddSubToParent(PcAnthropom, "-1", "-1");
+            PcStatus.MakeSubProto(PsDesigse, "-1", "-1");
+            PcStatus.MakeSubProto(PsDesigseB, "-1", "-1");
+            PcStatus.MakeSubProto(PcAlergy, "-1", "-1");
+            PcStatus.MakeSubProto(PcAnthropom, "-1", "-1");
+            return new List<EMCProtoM>() { PcStatus, PsDesigse, PsDesigseB, PcAlergy, PcAnthropom };
         }
 
         /// <summary>

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
-using ECPLib.iCS;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using SMCommonUtils.JSONprotector;
 using UMKBRequests.EMC.ECP.Models;
 using UMKBRequests.Models.API.Codes;
-using UMKBRequests.Models.GViewModels;
 using UMKBRequests.Modelling.U_AUD_Lib;
-using UMKBRequests.UMKBLogicLays.UMKBDataCenters;
 
 namespace UMKBRequests.EMC.ClassLib
 {

@@ -16,19 +16,19 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
         {
             string url = "https://cs.medknowledge.example/api/umkb/modeling";
 
-            List<fieldsUMKB> fields = new List<fieldsUMKB>();
+            List<UMKB_Field> fields = new List<UMKB_Field>();
             // Both records use lib 100 and action "add"; ids and parent_id are strings except id,
             // matching the model's field types.
-            fields.Add(new fieldsUMKB
+            fields.Add(new UMKB_Field
             {
                 id = 29, lib = 100, action = "add", model = "bel", level = "111", parent_id = "0"
             });
-            fields.Add(new fieldsUMKB
+            fields.Add(new UMKB_Field
             {
                 master_id = "1", lib = 100, action = "add", model = "names", weight = "0", text = "Организация777"
             });
 
-            JsonModelUMKB qq = new JsonModelUMKB
+            UMKB_Packet qq = new UMKB_Packet
             {
                 key = "YOUR_API_KEY",
                 modeling = fields,

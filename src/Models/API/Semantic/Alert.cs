@@ -1,0 +1,6 @@
+namespace UMKBRequests.Models.API.Semantic
+{
+    public class Alert : UMKBRequests.Alert
+    {
+    }
+}
