@@ -1,0 +1,17 @@
+// Stand-in server, not the real services: one process on loopback that answers for the
+// knowledge base and the medical card service (as an HTTPS proxy, see Proxy.cs), keeping all
+// state in memory.
+// Usage: Server <state folder>. It writes <state>/ca.pem (the authority its host certificates are
+// signed with) and then <state>/ready holding "<proxy port>".
+using StubServer;
+
+string state = args.Length > 0 ? args[0] : ".";
+var routes = new Dictionary<string, Func<Newtonsoft.Json.Linq.JToken, Reply>>();
+new MedCard().AddRoutes(routes);
+var proxy = new Proxy(routes);
+File.WriteAllText(Path.Combine(state, "ca.pem"), proxy.CaPem);
+int proxyPort = proxy.Start();
+File.WriteAllText(Path.Combine(state, "ready.tmp"), $"{proxyPort}\n");
+File.Move(Path.Combine(state, "ready.tmp"), Path.Combine(state, "ready"));
+Console.WriteLine($"stand-in server: proxy on 127.0.0.1:{proxyPort}");
+await Task.Delay(Timeout.Infinite);
