@@ -15,7 +15,7 @@ namespace SMLite.Models
 
 namespace SMLite.DataContracts.Responces
 {
-    /// <summary>One object that a modelling packet created: its lib and its id in that lib.</summary>
+    /// <summary>One object that a modelling packet created: its lib and its long id (id × 10000 + lib).</summary>
     public class ResponceRow
     {
         public string lib { get; set; }

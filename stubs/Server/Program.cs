@@ -8,6 +8,7 @@ using StubServer;
 string state = args.Length > 0 ? args[0] : ".";
 var routes = new Dictionary<string, Func<Newtonsoft.Json.Linq.JToken, Reply>>();
 new MedCard().AddRoutes(routes);
+new Knowledge().AddRoutes(routes);
 var proxy = new Proxy(routes);
 File.WriteAllText(Path.Combine(state, "ca.pem"), proxy.CaPem);
 int proxyPort = proxy.Start();
