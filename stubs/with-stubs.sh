@@ -3,6 +3,7 @@
 # that sends the library's HTTPS calls to it, stops the server and exits with CMD's status.
 #   HTTPS_PROXY    the server's proxy port; it answers for every host the library calls
 #   SSL_CERT_FILE  the authority the server signs its host certificates with
+#   EMC_MONGO      the connection string of its MongoDB stand-in, for EMC_instanse.InitBox
 # Usage: stubs/with-stubs.sh CMD [ARGS...]
 set -u
 here=$(cd "$(dirname "$0")" && pwd)
@@ -21,8 +22,9 @@ if [ ! -f "$state/ready" ]; then
   kill "$pid" 2>/dev/null
   exit 1
 fi
-read -r proxy_port <"$state/ready"
-HTTPS_PROXY="http://127.0.0.1:$proxy_port" SSL_CERT_FILE="$state/ca.pem" "$@"
+read -r proxy_port mongo_port <"$state/ready"
+HTTPS_PROXY="http://127.0.0.1:$proxy_port" SSL_CERT_FILE="$state/ca.pem" \
+  EMC_MONGO="mongodb://127.0.0.1:$mongo_port/EMC" "$@"
 rc=$?
 kill "$pid" 2>/dev/null
 wait "$pid" 2>/dev/null

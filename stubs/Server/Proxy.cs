@@ -16,6 +16,25 @@ namespace StubServer
 {
     public record Reply(int Status, JToken Body);
 
+    public static class Loopback
+    {
+        /// <summary>Listens on a free loopback port, serving each connection on its own; the port.</summary>
+        public static int Listen(Func<TcpClient, Task> serve)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            _ = Task.Run(async () =>
+            {
+                while (true)
+                {
+                    TcpClient client = await listener.AcceptTcpClientAsync();
+                    _ = Task.Run(() => serve(client));
+                }
+            });
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+    }
+
     public class Proxy
     {
         private readonly Dictionary<string, Func<JToken, Reply>> routes;
@@ -54,20 +73,7 @@ namespace StubServer
             return X509CertificateLoader.LoadPkcs12(cert.CopyWithPrivateKey(key).Export(X509ContentType.Pkcs12), null);
         });
 
-        public int Start()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _ = Task.Run(async () =>
-            {
-                while (true)
-                {
-                    TcpClient client = await listener.AcceptTcpClientAsync();
-                    _ = Task.Run(() => Serve(client));
-                }
-            });
-            return ((IPEndPoint)listener.LocalEndpoint).Port;
-        }
+        public int Start() => Loopback.Listen(Serve);
 
         private async Task Serve(TcpClient client)
         {
