@@ -7,7 +7,10 @@
 # Usage: stubs/with-stubs.sh CMD [ARGS...]
 set -u
 here=$(cd "$(dirname "$0")" && pwd)
-dotnet build "$here/Server/Server.csproj" -nologo -v quiet -o "$here/Server/bin/run" >&2 || exit 1
+if ! out=$(dotnet build "$here/Server/Server.csproj" -nologo -o "$here/Server/bin/run" 2>&1); then
+  echo "$out" >&2
+  exit 1
+fi
 state=$(mktemp -d)
 dotnet "$here/Server/bin/run/Server.dll" "$state" >"$state/server.log" 2>&1 &
 pid=$!
