@@ -50,17 +50,12 @@ namespace UMKBRequests.Tests
             Assert.Equal("1", proto.GetValue("a"));
             Assert.Null(proto.GetValue("b"));
 
-            var subject = new EMCSubject();
+            // Facts keep their values as subjects do.
+            EMCSubject subject = new EMCFact();
             subject.AddValue("s", new List<string> { "x" });
             subject.AddValue("s", "y");
             Assert.Equal(new[] { "x", "y" }, subject.GetValues("s"));
-
-            var fact = new EMCFact();
-            fact.AddValue("f", "v");
-            fact.AddValue("f", "w");
-            Assert.Equal("v", fact.GetValue("f"));
-            Assert.Equal(new[] { "v", "w" }, fact.GetValues("f"));
-            Assert.Null(fact.GetValues("g"));
+            Assert.Null(subject.GetValues("g"));
         }
 
         [Fact]

@@ -4,9 +4,11 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
 {
     /// <summary>
     /// One row of a modelling packet, by model:
-    /// "bel" makes a new object in lib at level, named by text when text is given;
-    /// "names" adds the name text, "varchar" the text value field = value and "date" the date
-    /// field = value (ISO 8601) to an object;
+    /// "bel" makes a new object in lib at level, with the name text and the text value
+    /// field = value when they are given;
+    /// "names" adds the name text, "varchar" the text value field = value (mode 2 adds it to a
+    /// list, other modes set the one value) and "date" the date field = value (ISO 8601) to an
+    /// object;
     /// "link" makes a link object in lib at level from an object to the new object of row child_id.
     /// Rows that make an object are numbered by id, counted through the builders' ref i from 1;
     /// that number lives only in the packet. A row names the object it works on either by
