@@ -56,7 +56,7 @@ namespace StubServer
                 JToken row = rows[n];
                 ushort lib = row.Value<ushort?>("lib") ?? 0;
                 string model = (string)row["model"];
-                Obj target = model == "link" ? Target(row, made, row.Value<ushort?>("master_lib") ?? 0) : Target(row, made, lib);
+                Obj target = Target(row, made, model == "link" ? row.Value<ushort?>("master_lib") ?? 0 : lib);
                 Obj child = made.GetValueOrDefault((string)row["child_id"] ?? "");
                 if (model == "bel")
                 {
