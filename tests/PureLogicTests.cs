@@ -90,7 +90,7 @@ namespace UMKBRequests.Tests
                 {
                     { "n1", new ClinRecNode { name = "Node", parents = "n0", childs = new HashSet<string> { "n2", "n3" }, type = "t",
                         comment = "c", schedulepreset = new List<string> { "s" }, intervalpreset = new List<string> { "i1", "i2" },
-                        efficiency = 0.5 } }
+                        efficiency = 0.8, warning = 0.1, trust = 0.9 } }
                 }
             };
         }
@@ -102,6 +102,7 @@ namespace UMKBRequests.Tests
             Assert.Equal(3350081UL, proto.id);
             Assert.Equal((5UL, 7UL, 3UL), (proto.patient, proto.author, proto.lpu.Value));
             Assert.Equal("parentid", proto.parent);
+            Assert.Equal((CRCConstsLib.EcheckerIdB, CRCConstsLib.EnodesIdB), (proto.subjects[0].id, proto.subjects[1].id));
 
             AnswerChecker back = CRConverter.LoadFromProto(proto);
             PersonalizationItem age = back.checker["age"];
@@ -113,6 +114,7 @@ namespace UMKBRequests.Tests
             Assert.Equal(new HashSet<string> { "n2", "n3" }, node.childs);
             Assert.Equal(new[] { "s" }, node.schedulepreset);
             Assert.Equal(new[] { "i1", "i2" }, node.intervalpreset);
+            Assert.Equal((0.8, 0.1, 0.9), (node.efficiency.Value, node.warning.Value, node.trust.Value));
         }
 
         [Fact]

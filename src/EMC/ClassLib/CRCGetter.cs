@@ -197,7 +197,7 @@ namespace UMKBRequests.EMC.ClassLib
             };
             EMCSubject EMC_EClin = new EMCSubject()
             {
-                id = CRCConstsLib.levelENodes,// "ЭкземпсяорКлинречий",
+                id = CRCConstsLib.EnodesIdB,// "ЭкземпсяорКлинречий",
                 level = CRCConstsLib.levelENodes,
                 status = 1, //активно
                 valueTable = new List<EMCValTab>(),
@@ -323,6 +323,9 @@ namespace UMKBRequests.EMC.ClassLib
             string ss = EF.GetValue("key");
             ECPLib.ClinicalGuide.Models.ClinRecNode ii = new ECPLib.ClinicalGuide.Models.ClinRecNode()
             {
+                efficiency = EF.value_a,
+                warning = EF.value_b,
+                trust = EF.value_c,
                 name = EF.GetValue("name"),
                 parents = EF.GetValue("parents"),
                 type = EF.GetValue("type"),
