@@ -61,6 +61,11 @@ namespace UMKBRequests.Tests
             Alert unknown = DoctorsEditor.EditDoc(new DoctorModel() { id = "999999", fio = "X", phone = new List<string> { "1" } }, "key", null);
             Assert.Equal("500", unknown.code);
             Assert.Contains("points at nothing", unknown.message);
+
+            // An id past 32 bits names no doctor, even when its low 32 bits name a stored one.
+            ulong doctor = NewObject(120, 952, "Doctor");
+            Alert wide = DoctorsEditor.EditDoc(new DoctorModel() { id = (doctor / 10000 + 0x100000000UL).ToString(), fio = "X" }, "key", null);
+            Assert.Equal("500", wide.code);
         }
 
         [Fact]

@@ -56,6 +56,8 @@ namespace UMKBRequests.Tests
             subject.AddValue("s", "y");
             Assert.Equal(new[] { "x", "y" }, subject.GetValues("s"));
             Assert.Null(subject.GetValues("g"));
+            Assert.Null(new EMCProtoM().GetValue("a"));
+            Assert.Null(new EMCFact().GetValue("a"));
         }
 
         [Fact]

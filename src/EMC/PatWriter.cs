@@ -204,7 +204,14 @@ namespace UMKBRequests.EMC
             Alert a1 = new Alert();
             Exception e1 = null;
 
-            WritePatientsSPM(new List<Patient>() { doc });
+            try
+            {
+                WritePatientsSPM(new List<Patient>() { doc });
+            }
+            catch (Exception e)
+            {
+                e1 = e;
+            }
 
             if (e1 == null)
             {

@@ -46,9 +46,7 @@ namespace UMKBRequests.EMC.ClassLib
             // A non-numeric id rejects the whole edit before anything is sent.
             if (ulong.TryParse(DM.id, out ulong idd))
             {
-                // The cast to uint keeps only the low 32 bits, so ids above uint.MaxValue change
-                // value.
-                uint id = (uint)idd;
+                ulong id = idd;
                 if (DM.fio != null)
                 {
                     UM.modeling.Add(MakeSat("fio", DM.fio, id, 120));

@@ -99,11 +99,11 @@ namespace UMKBRequests.EMC.Requests
             }
         }
         /// <summary>
-        /// Throws if no value was ever added, because values is still null; an unknown name returns
-        /// null.
+        /// An unknown name, or a protocol without values, returns null.
         /// </summary>
         public List<string> GetValues(string valname)
         {
+            if (values == null) return null;
             values.TryGetValue(valname, out List<string> res);            
             return res;
         }
@@ -112,6 +112,7 @@ namespace UMKBRequests.EMC.Requests
         /// </summary>
         public string GetValue(string valname)
         {
+            if (values == null) return null;
             values.TryGetValue(valname, out List<string> res);
             if (res != null && res.Count > 0) return res[0];
             return null;

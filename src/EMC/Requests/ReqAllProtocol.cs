@@ -115,15 +115,17 @@ namespace UMKBRequests.EMC.Requests
         }
 
         /// <summary>
-        /// Throws while values is null; a subject built without values needs AddValue first.
+        /// An unknown name, or a subject without values, returns null.
         /// </summary>
         public List<string> GetValues(string valname)
         {
+            if (values == null) return null;
             values.TryGetValue(valname, out List<string> res);
             return res;
         }
         public string GetValue(string valname)
         {
+            if (values == null) return null;
             values.TryGetValue(valname, out List<string> res);
             if (res != null && res.Count > 0) return res[0];
             return null;
