@@ -44,9 +44,8 @@ namespace UMKBRequests.EMC.ClassLib
       
 
             // A non-numeric id rejects the whole edit before anything is sent.
-            if (ulong.TryParse(DM.id, out ulong idd))
+            if (ulong.TryParse(DM.id, out ulong id))
             {
-                ulong id = idd;
                 if (DM.fio != null)
                 {
                     UM.modeling.Add(MakeSat("fio", DM.fio, id, 120));
