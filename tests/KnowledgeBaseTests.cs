@@ -83,7 +83,7 @@ namespace UMKBRequests.Tests
                 bdate = 86400000L * 365,
                 links = new List<string>() { clinic.ToString(), "x", "70119" }
             };
-            ResponseСrObj created = new PatWriter().CreatePatientMod(crObj, "key", Url, out string id);
+            ResponseCrObj created = new PatWriter().CreatePatientMod(crObj, "key", Url, out string id);
             Assert.Equal("200", created.alerts.code);
             Assert.Equal(0, created.mstat.totalerror);
             Assert.EndsWith("0119", id);
@@ -110,7 +110,7 @@ namespace UMKBRequests.Tests
         {
             ulong user = NewObject(902, 951, "User");
             var crObj = new CrObj() { userid = user.ToString(), username = "Creator", name = "Petr" };
-            ResponseСrObj created = new PatWriter().CreatePatientMod(crObj, "key", Url, out string id);
+            ResponseCrObj created = new PatWriter().CreatePatientMod(crObj, "key", Url, out string id);
             Assert.Equal(0, created.mstat.totalerror);
             Assert.Equal(new[] { "120", "920", "119", "97" }, created.mstat.log.ConvertAll(r => r.lib));
 
@@ -127,7 +127,7 @@ namespace UMKBRequests.Tests
                 patient = 5,
                 protocols = new List<EMCProtocol>() { new EMCProtocol() { id = CRCConstsLib.GetID("Other") }, new EMCProtocol() { id = CRCConstsLib.GetID("FT") } }
             };
-            ResponseСrObj res = AddProtoCommon.GetToUMKB(doc);
+            ResponseCrObj res = AddProtoCommon.GetToUMKB(doc);
             Assert.Equal("200", res.alerts.code);
             Assert.Equal(2, res.mstat.log.Count);
             string second = res.mstat.log[1].id.ToString();

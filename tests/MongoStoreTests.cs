@@ -120,12 +120,12 @@ namespace UMKBRequests.Tests
         public void CreatedPatientKeepsALocalCopy()
         {
             var crObj = new CrObj() { creator = "0", userid = "0", username = "U", name = "Local", fio = "Local Copy", misid = "mis-1", bdate = 1000 };
-            ResponseСrObj created = new PatWriter().CreatePatient(crObj, "key", NotCrinMongo: false);
+            ResponseCrObj created = new PatWriter().CreatePatient(crObj, "key", NotCrinMongo: false);
             string id = created.alerts.message;
             Patient copy = Assert.Single(Stored(id));
             Assert.Equal(("Local", "Local Copy", "mis-1", 1000L), (copy.name, copy.fio, copy.miscode, copy.birthdate.Value));
 
-            ResponseСrObj remoteOnly = new PatWriter().CreatePatient(crObj, "key");
+            ResponseCrObj remoteOnly = new PatWriter().CreatePatient(crObj, "key");
             Assert.Equal("200", remoteOnly.alerts.code);
             Assert.Null(remoteOnly.alerts.message);
         }

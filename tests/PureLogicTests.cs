@@ -123,7 +123,7 @@ namespace UMKBRequests.Tests
         public void FactsHoldNodeAndItemFields()
         {
             var node = new ClinRecNode { efficiency = 0.1, warning = 0.2, trust = 0.3, childs = new HashSet<string> { "a" } };
-            EMCFact nodeFact = CRConverter.ClinRecNodeToFuckt("k", node);
+            EMCFact nodeFact = CRConverter.ClinRecNodeToFact("k", node);
             Assert.Equal((0.1, 0.2, 0.3), (nodeFact.value_a.Value, nodeFact.value_b.Value, nodeFact.value_c.Value));
             node.childs.Add("b");
             Assert.Equal(new[] { "a" }, nodeFact.GetValues("childs"));
@@ -131,14 +131,14 @@ namespace UMKBRequests.Tests
             // A fact without a value table gives the key with no item.
             var bare = new EMCFact();
             bare.AddValue("key", "k2");
-            Assert.Equal(("k2", (PersonalizationItem)null), CRConverter.FucktToPersonalizationItem(bare));
+            Assert.Equal(("k2", (PersonalizationItem)null), CRConverter.FactToPersonalizationItem(bare));
 
             // A fact without childs leaves the node's empty set.
             var noChilds = new EMCFact();
             noChilds.AddValue("key", "k3");
-            Assert.Empty(CRConverter.FucktToClinRecNode(noChilds).Item2.childs);
+            Assert.Empty(CRConverter.FactToClinRecNode(noChilds).Item2.childs);
 
-            EMCFact conceptFact = CRConverter.ConceptToFkd(new Concept { id = "77", level = 3004 });
+            EMCFact conceptFact = CRConverter.ConceptToFact(new Concept { id = "77", level = 3004 });
             Assert.Equal(3004u, conceptFact.levelb);
             Assert.Equal("77", conceptFact.GetValue("id"));
         }

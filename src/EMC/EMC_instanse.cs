@@ -10,7 +10,7 @@ namespace UMKBRequests.EMC
         {
             MngConsts.SWICHLOCALMONGO(MngConnStr);
         }
-        public static void Intit() 
+        public static void Init() 
         { 
             MC2PP.InitPatient<Patient>();
             MC2PP.InitProtocol<EMCProtoM>();

@@ -20,11 +20,11 @@ namespace UMKBRequests.EMC
         /// Builds and sends the patient model, then optionally upserts a local copy. The local copy
         /// is written only when NotCrinMongo is false.
         /// </summary>
-        public ResponseСrObj CreatePatient(CrObj Oo, string KeyMod, bool NotCrinMongo = true)
+        public ResponseCrObj CreatePatient(CrObj Oo, string KeyMod, bool NotCrinMongo = true)
         {
             string id = string.Empty;
             string als = "";
-            ResponseСrObj answ = CreatePatientMod(Oo, KeyMod, "https://cs.modelhost.example/api/umkb/modeling", out id);
+            ResponseCrObj answ = CreatePatientMod(Oo, KeyMod, "https://cs.modelhost.example/api/umkb/modeling", out id);
             // The local write also needs an id from the service response, so there is no local
             // record when the service returns no lib 119 row.
             if ((!NotCrinMongo) && (!string.IsNullOrEmpty(id)))
@@ -65,7 +65,7 @@ namespace UMKBRequests.EMC
         /// attributes and extra links. It sends the packet to URL, and id is null when the response
         /// has no lib 119 row.
         /// </summary>
-        public ResponseСrObj CreatePatientMod(CrObj Oo, string KeyMod, string URL,  out string id)
+        public ResponseCrObj CreatePatientMod(CrObj Oo, string KeyMod, string URL,  out string id)
         {
             UMKB_Packet umkb1 = new UMKB_Packet("https://cs.modelhost.example/api/umkb/modeling");
             umkb1 = new UMKB_Packet(KeyMod);
@@ -174,7 +174,7 @@ namespace UMKBRequests.EMC
 
             Alert a01 = new Alert();
             a01.Ok();
-            var res01 = new ResponseСrObj()
+            var res01 = new ResponseCrObj()
             {
                 alerts = a01,
                 mstat = umkb1.URresult

@@ -34,7 +34,7 @@ namespace UMKBRequests.EMC.ClassLib
         /// <summary>
         /// Maps protocol kind names to type ids; GetID reads from here.
         /// </summary>
-        public static Dictionary<string, ulong> HZ = new Dictionary<string, ulong>()
+        public static Dictionary<string, ulong> ProtoTypeIds = new Dictionary<string, ulong>()
         {
             {"StatusLocalis", 900081 },
             {"Symphtoms", 3330081 },
@@ -56,7 +56,7 @@ namespace UMKBRequests.EMC.ClassLib
         public static ulong GetID(string Key)
         {
             ulong res = 0;
-            bool rr= HZ.TryGetValue(Key, out res);
+            bool rr= ProtoTypeIds.TryGetValue(Key, out res);
             if (rr==false) { return 0; }
             return res;
 

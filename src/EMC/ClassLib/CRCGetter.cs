@@ -18,7 +18,7 @@ namespace UMKBRequests.EMC.ClassLib
     {
         public static void InitMongo()
         {
-            EMC_instanse.Intit();
+            EMC_instanse.Init();
         }
 
         public static void UpLoadProto(EMCProtoM PPC)
@@ -73,7 +73,7 @@ namespace UMKBRequests.EMC.ClassLib
                 subproto = new List<string>()
             };
             PcStatus.GenerateId();
-            EMCProtoM PsDesigse = new EMCProtoM()
+            EMCProtoM PcDisease = new EMCProtoM()
             {
                 id = CRCConstsLib.GetID("Disease"),
                 author = (ulong)CRCConstsLib.GetIdFromL(CL.doctor_id),
@@ -87,10 +87,10 @@ namespace UMKBRequests.EMC.ClassLib
             // it.
             foreach (Concept ov in Pat.disease)
             {
-                PsDesigse.subjects.Add(ConceptToSubj(ov, null, 1));
+                PcDisease.subjects.Add(ConceptToSubj(ov, null, 1));
             }
-            PsDesigse.GenerateId();
-            EMCProtoM PsDesigseB = new EMCProtoM()
+            PcDisease.GenerateId();
+            EMCProtoM PcCoDisease = new EMCProtoM()
             {
                 id = CRCConstsLib.GetID("CoDisease"),
                 author = (ulong)CRCConstsLib.GetIdFromL(CL.doctor_id),
@@ -101,10 +101,10 @@ namespace UMKBRequests.EMC.ClassLib
             };
             foreach (Concept ov in Pat.co_disease)
             {
-                PsDesigseB.subjects.Add(ConceptToSubj(ov, null, 1));
+                PcCoDisease.subjects.Add(ConceptToSubj(ov, null, 1));
             }
-            PsDesigseB.GenerateId();
-            EMCProtoM PcAlergy = new EMCProtoM()
+            PcCoDisease.GenerateId();
+            EMCProtoM PcAllergy = new EMCProtoM()
             {
                 id = CRCConstsLib.GetID("AllergycStatus"),
                 author = (ulong)CRCConstsLib.GetIdFromL(CL.doctor_id),
@@ -115,9 +115,9 @@ namespace UMKBRequests.EMC.ClassLib
             };
             foreach (Concept ov in Pat.allergy)
             {
-                PcAlergy.subjects.Add(ConceptToSubj(ov, null, 1));
+                PcAllergy.subjects.Add(ConceptToSubj(ov, null, 1));
             }
-            PcAlergy.GenerateId();
+            PcAllergy.GenerateId();
             EMCProtoM PcAnthropom = new EMCProtoM()
             {
                 id = CRCConstsLib.GetID("Antropometry"),
@@ -128,7 +128,7 @@ namespace UMKBRequests.EMC.ClassLib
             };
             PcAnthropom.subjects = new List<EMCSubject>();
             // Weight and height each sit in their own single-cell value table at row 0, column 0.
-            EMCValTab EMCVA0 = new EMCValTab()
+            EMCValTab EMCVTWeight = new EMCValTab()
             {
                 type = 0,
                 row = 0,
@@ -137,7 +137,7 @@ namespace UMKBRequests.EMC.ClassLib
                 value_1 = Pat.weight,
                 field = "weight"
             };
-            EMCValTab EMCVTVA1 = new EMCValTab()
+            EMCValTab EMCVTHeight = new EMCValTab()
             {
                 type = 0,
                 row = 0,
@@ -150,22 +150,22 @@ namespace UMKBRequests.EMC.ClassLib
             {
                 id = 6830044, //Measurement Weight
                 level = 3004,
-                valueTable = new List<EMCValTab>() { EMCVA0 }
+                valueTable = new List<EMCValTab>() { EMCVTWeight }
 
             });
             PcAnthropom.subjects.Add(new EMCSubject()
             {
                 id = 503044, //Height
                 level = 3004,
-                valueTable = new List<EMCValTab>() { EMCVTVA1 }
+                valueTable = new List<EMCValTab>() { EMCVTHeight }
             });
             PcAnthropom.GenerateId();
             // The "-1" arguments are passed to every child alike.
-            PcStatus.MakeSubProto(PsDesigse, "-1", "-1");
-            PcStatus.MakeSubProto(PsDesigseB, "-1", "-1");
-            PcStatus.MakeSubProto(PcAlergy, "-1", "-1");
+            PcStatus.MakeSubProto(PcDisease, "-1", "-1");
+            PcStatus.MakeSubProto(PcCoDisease, "-1", "-1");
+            PcStatus.MakeSubProto(PcAllergy, "-1", "-1");
             PcStatus.MakeSubProto(PcAnthropom, "-1", "-1");
-            return new List<EMCProtoM>() { PcStatus, PsDesigse, PsDesigseB, PcAlergy, PcAnthropom };
+            return new List<EMCProtoM>() { PcStatus, PcDisease, PcCoDisease, PcAllergy, PcAnthropom };
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace UMKBRequests.EMC.ClassLib
         /// </summary>
         public static EMCProtoM SaveCRToProto(
         string idpat, string docid, string ClinicId,
-        ECPLib.ClinicalGuide.Models.AnswerChecker AC, string paerntid = null)
+        ECPLib.ClinicalGuide.Models.AnswerChecker AC, string parentid = null)
         {
             EMCProtoM pps = new EMCProtoM()
             {
@@ -185,9 +185,9 @@ namespace UMKBRequests.EMC.ClassLib
                 patient = (ulong)CRCConstsLib.GetIdFromL(idpat),
                 time = DateTime.UtcNow
             };
-            // A null paerntid leaves the parent unset.
-            if (paerntid != null) pps.parent = paerntid;
-            EMCSubject EMC_Eckeq = new EMCSubject()
+            // A null parentid leaves the parent unset.
+            if (parentid != null) pps.parent = parentid;
+            EMCSubject EMC_EChecker = new EMCSubject()
             {
                 id = CRCConstsLib.EcheckerIdB, //"ЭведенныйПациентомДанные",
                 level = CRCConstsLib.levelEchecker,
@@ -208,14 +208,14 @@ namespace UMKBRequests.EMC.ClassLib
             foreach (var ch in AC.checker)
             {
 
-                EMC_Eckeq.facts.Add(PersonalizationItemToFuckt(ch.Key, ch.Value));
+                EMC_EChecker.facts.Add(PersonalizationItemToFact(ch.Key, ch.Value));
             }
             foreach (var ch in AC.ClinRec)
             {
 
-                EMC_EClin.facts.Add(ClinRecNodeToFuckt(ch.Key, ch.Value));
+                EMC_EClin.facts.Add(ClinRecNodeToFact(ch.Key, ch.Value));
             }
-            pps.subjects = new List<EMCSubject>() { EMC_Eckeq, EMC_EClin };
+            pps.subjects = new List<EMCSubject>() { EMC_EChecker, EMC_EClin };
             return pps;
         }
 
@@ -230,13 +230,13 @@ namespace UMKBRequests.EMC.ClassLib
                 checker = new Dictionary<string, ECPLib.ClinicalGuide.Models.PersonalizationItem>(),
                 ClinRec = new Dictionary<string, ECPLib.ClinicalGuide.Models.ClinRecNode>()
             };
-            List<EMCSubject> SubEckar = EMP.subjects.FindAll(x => x.level == CRCConstsLib.levelEchecker);
+            List<EMCSubject> SubEChecker = EMP.subjects.FindAll(x => x.level == CRCConstsLib.levelEchecker);
             List<EMCSubject> SubClinRec = EMP.subjects.FindAll(x =>  x.level == CRCConstsLib.levelENodes);
-            foreach (EMCSubject ss in SubEckar)
+            foreach (EMCSubject ss in SubEChecker)
             {
                 foreach (EMCFact EF in ss.facts)
                 {
-                    (string, ECPLib.ClinicalGuide.Models.PersonalizationItem) k = FucktToPersonalizationItem(EF);
+                    (string, ECPLib.ClinicalGuide.Models.PersonalizationItem) k = FactToPersonalizationItem(EF);
                     // A fact without a value table gives a null item under its key.
                     res.checker.Add(k.Item1, k.Item2);
                 }
@@ -245,7 +245,7 @@ namespace UMKBRequests.EMC.ClassLib
             {
                 foreach (EMCFact EF in ss.facts)
                 {
-                    (string, ECPLib.ClinicalGuide.Models.ClinRecNode) k = FucktToClinRecNode(EF);
+                    (string, ECPLib.ClinicalGuide.Models.ClinRecNode) k = FactToClinRecNode(EF);
                     res.ClinRec.Add(k.Item1, k.Item2);
                 }
             }
@@ -255,43 +255,43 @@ namespace UMKBRequests.EMC.ClassLib
 
         /// <summary>
         /// efficiency, warning and trust go into value_a..value_c; the other node fields are stored
-        /// as named values under the keys that FucktToClinRecNode reads.
+        /// as named values under the keys that FactToClinRecNode reads.
         /// </summary>
-        public static EMCFact ClinRecNodeToFuckt(string ss, ECPLib.ClinicalGuide.Models.ClinRecNode ii)
+        public static EMCFact ClinRecNodeToFact(string ss, ECPLib.ClinicalGuide.Models.ClinRecNode ii)
         {
-            EMCFact Fuck = new EMCFact()
+            EMCFact fact = new EMCFact()
             {
                 value_a = ii.efficiency,
                 value_b = ii.warning,
                 value_c = ii.trust
             };
-            Fuck.AddValue("key", ss);
-            Fuck.AddValue("name", ii.name);
-            Fuck.AddValue("parents", ii.parents);
+            fact.AddValue("key", ss);
+            fact.AddValue("name", ii.name);
+            fact.AddValue("parents", ii.parents);
             // childs is copied into a new list, so the fact does not share the node's set.
-            Fuck.AddValue("childs", new List<string>(ii.childs));
-            Fuck.AddValue("type", ii.type);
-            Fuck.AddValue("comment", ii.comment);
-            Fuck.AddValue("schedulepreset", ii.schedulepreset);
-            Fuck.AddValue("intervalpreset", ii.intervalpreset);
-            return Fuck;
+            fact.AddValue("childs", new List<string>(ii.childs));
+            fact.AddValue("type", ii.type);
+            fact.AddValue("comment", ii.comment);
+            fact.AddValue("schedulepreset", ii.schedulepreset);
+            fact.AddValue("intervalpreset", ii.intervalpreset);
+            return fact;
         }
 
         /// <summary>
         /// The value is stored twice, in value_a and in the value table; reading back takes
         /// value_a. type, page, sort and unit live in the table cell.
         /// </summary>
-        public static EMCFact PersonalizationItemToFuckt(string ss, ECPLib.ClinicalGuide.Models.PersonalizationItem ii)
+        public static EMCFact PersonalizationItemToFact(string ss, ECPLib.ClinicalGuide.Models.PersonalizationItem ii)
         {
-            EMCFact Fuck = new EMCFact()
+            EMCFact fact = new EMCFact()
             {
                 value_a = ii.value,
                 value_b = ii.sort
             };
-            Fuck.AddValue("key", ss);
+            fact.AddValue("key", ss);
             // A null type or parent is not stored, so it reads back as absent.
-            if (ii.type != null) Fuck.AddValue("type", ii.type);
-            if (ii.parent != null) Fuck.AddValue("parent", ii.parent);
+            if (ii.type != null) fact.AddValue("type", ii.type);
+            if (ii.parent != null) fact.AddValue("parent", ii.parent);
             EMCValTab EMCVTab = new EMCValTab()
             {
 
@@ -304,11 +304,11 @@ namespace UMKBRequests.EMC.ClassLib
             };
 
 
-            Fuck.valueTable = new List<EMCValTab>() { EMCVTab };
-            return Fuck;
+            fact.valueTable = new List<EMCValTab>() { EMCVTab };
+            return fact;
         }
 
-        public static EMCFact ConceptToFkd(ECPLib.Common.General.Models.Concept cc)
+        public static EMCFact ConceptToFact(ECPLib.Common.General.Models.Concept cc)
         {
             EMCFact FC = new EMCFact()
             {
@@ -318,7 +318,7 @@ namespace UMKBRequests.EMC.ClassLib
             return FC;
         }
 
-        public static (string, ECPLib.ClinicalGuide.Models.ClinRecNode) FucktToClinRecNode(EMCFact EF)
+        public static (string, ECPLib.ClinicalGuide.Models.ClinRecNode) FactToClinRecNode(EMCFact EF)
         {
             string ss = EF.GetValue("key");
             ECPLib.ClinicalGuide.Models.ClinRecNode ii = new ECPLib.ClinicalGuide.Models.ClinRecNode()
@@ -344,7 +344,7 @@ namespace UMKBRequests.EMC.ClassLib
         /// Returns a null item when the fact has no value table, so the caller keeps the key but
         /// without data.
         /// </summary>
-        public static (string, ECPLib.ClinicalGuide.Models.PersonalizationItem) FucktToPersonalizationItem(EMCFact EF)
+        public static (string, ECPLib.ClinicalGuide.Models.PersonalizationItem) FactToPersonalizationItem(EMCFact EF)
         {
             string ss = EF.GetValue("key");
             if (EF.valueTable != null && EF.valueTable.Count >= 1)
@@ -371,30 +371,30 @@ namespace UMKBRequests.EMC.ClassLib
         /// value key "Disease" whatever the concept's kind; a non-empty fpid becomes one fact at
         /// level 3004.
         /// </summary>
-        public static EMCSubject ConceptToSubj(ECPLib.Common.General.Models.Concept Hz, uint? parent = null, double? status = null)
+        public static EMCSubject ConceptToSubj(ECPLib.Common.General.Models.Concept concept, uint? parent = null, double? status = null)
         {
             EMCSubject res = null;
             ulong ugid = 0;
-            if (UInt64.TryParse(Hz.id, out ugid))
+            if (UInt64.TryParse(concept.id, out ugid))
             {
                 res = new EMCSubject()
                 {
                     id = ugid,
-                    level = Hz.level,
+                    level = concept.level,
                     status=status
                 };
-                if (Hz.name != null && Hz.name != String.Empty)
+                if (concept.name != null && concept.name != String.Empty)
                 {
 
-                    res.AddValue("Disease", Hz.name);
+                    res.AddValue("Disease", concept.name);
                 }
-                if (Hz.fpid != null && Hz.fpid != String.Empty)
+                if (concept.fpid != null && concept.fpid != String.Empty)
                 {
 
                     res.facts.Add(
                         new EMCFact()
                         {
-                            id = (ulong)CRCConstsLib.GetIdFromS(Hz.fpid),
+                            id = (ulong)CRCConstsLib.GetIdFromS(concept.fpid),
                             level = 3004
                         });
                 }

@@ -64,10 +64,7 @@ namespace UMKBRequests.EMC.Responses
         public string field { get; set; }
     }
     
-    /// <summary>
-    /// The first letter of this name is Cyrillic, so searching for it with a Latin C finds nothing.
-    /// </summary>
-    public class ResponseСrObj
+    public class ResponseCrObj
     {
         public Alert alerts { get; set; }
 

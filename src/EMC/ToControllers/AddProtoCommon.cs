@@ -9,11 +9,11 @@ namespace UMKBRequests.EMC.ToControllers
         /// <summary>
         /// Failures go in alerts; on error mstat is left null.
         /// </summary>
-        public static ResponseСrObj GetToUMKB(ReqEMCDocument args)
+        public static ResponseCrObj GetToUMKB(ReqEMCDocument args)
         {
             if (args == null)
             {
-                return new ResponseСrObj { alerts = new Alert { message = "ARGS MUST BE NOT NULL", code = "0" } };
+                return new ResponseCrObj { alerts = new Alert { message = "ARGS MUST BE NOT NULL", code = "0" } };
             }
 
             var reqToArgs = Newtonsoft.Json.JsonConvert.SerializeObject(args);
@@ -21,41 +21,41 @@ namespace UMKBRequests.EMC.ToControllers
             // request.
             var r = WebUtils.Post(EMCConsts.AddDocUMKB, reqToArgs, "application/json");
 
-            if (r.Exception != null) return new ResponseСrObj { alerts = new Alert { message = r.Exception.Message, code = "500" } };
+            if (r.Exception != null) return new ResponseCrObj { alerts = new Alert { message = r.Exception.Message, code = "500" } };
 
             try
             {
                 // The reply is parsed as is; server alerts arrive in alerts and are not checked
                 // here.
-                return Newtonsoft.Json.JsonConvert.DeserializeObject<ResponseСrObj>(r.Answer);
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ResponseCrObj>(r.Answer);
             }
             catch (Exception ex)
             {
-                return new ResponseСrObj { alerts = new Alert { message = ex.Message, code = "500" } };
+                return new ResponseCrObj { alerts = new Alert { message = ex.Message, code = "500" } };
             }
         }
         /// <summary>
         /// Same as GetToUMKB, posted to the development endpoint.
         /// </summary>
-        public static ResponseСrObj GetToUMKBDev(ReqEMCDocument args)
+        public static ResponseCrObj GetToUMKBDev(ReqEMCDocument args)
         {
             if (args == null)
             {
-                return new ResponseСrObj { alerts = new Alert { message = "ARGS MUST BE NOT NULL", code = "0" } };
+                return new ResponseCrObj { alerts = new Alert { message = "ARGS MUST BE NOT NULL", code = "0" } };
             }
 
             var reqToArgs = Newtonsoft.Json.JsonConvert.SerializeObject(args);
             var r = WebUtils.Post(EMCConsts.AddDocUMKBDev, reqToArgs, "application/json");
 
-            if (r.Exception != null) return new ResponseСrObj { alerts = new Alert { message = r.Exception.Message, code = "500" } };
+            if (r.Exception != null) return new ResponseCrObj { alerts = new Alert { message = r.Exception.Message, code = "500" } };
 
             try
             {
-                return Newtonsoft.Json.JsonConvert.DeserializeObject<ResponseСrObj>(r.Answer);
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ResponseCrObj>(r.Answer);
             }
             catch (Exception ex)
             {
-                return new ResponseСrObj { alerts = new Alert { message = ex.Message, code = "500" } };
+                return new ResponseCrObj { alerts = new Alert { message = ex.Message, code = "500" } };
             }
         }
 

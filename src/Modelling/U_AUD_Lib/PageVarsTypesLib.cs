@@ -13,11 +13,7 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
         /// </summary>
         public static Field HeartRate = new Field { BIG_id = 0, name = "ЧСС", level = "3005", id = "75", lib = "44", ValueLib = 106 };
         public static Field Temperature = new Field { BIG_id = 0, name = "Температура", level = "3005", id = "395", lib = "44", ValueLib = 106 };
-        /// <summary>
-        /// The name contains a Cyrillic letter, so it must be typed exactly as it stands to
-        /// reference it.
-        /// </summary>
-        public static Field BpressureSуstolic = new Field { BIG_id = 0, name = "АДс", level = "3005", id = "76", lib = "44", ValueLib = 106 };
+        public static Field BpressureSystolic = new Field { BIG_id = 0, name = "АДс", level = "3005", id = "76", lib = "44", ValueLib = 106 };
         public static Field BpressureDiastolic = new Field { BIG_id = 0, name = "АДд", level = "3005", id = "87", lib = "44", ValueLib = 106 };
         public static Field SPO2 = new Field { BIG_id = 0, name = "SP O2(кислород в крови %)", level = "3005", id = "1894", lib = "44", ValueLib = 106 };
     }

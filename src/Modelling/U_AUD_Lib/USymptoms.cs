@@ -38,7 +38,7 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
         public static Field UchashSerdc_Cardiopalmus = new Field { name = "учащенное сердцебиение", level = "3004", ValueLib = 104, lib = "25", id = "171" };
         public static Field Toshnot_Nausea = new Field { name = "Тошнота", level = "3004", ValueLib = 104, lib = "25", id = "203" };
         public static Field Rvota_Vomiting = new Field { name = "Рвота", level = "3004", ValueLib = 104, lib = "25", id = "205" };
-        public static Field Myalgia_Mmmm = new Field { name = "Миалгия", level = "3004", ValueLib = 104, lib = "25", id = "7410" };
+        public static Field Mialgiya_Myalgia = new Field { name = "Миалгия", level = "3004", ValueLib = 104, lib = "25", id = "7410" };
         public static Field Diarrhea_Ponos = new Field { name = "Диарея", level = "3004", ValueLib = 104, lib = "25", id = "237" };
     }
 }

@@ -16,7 +16,7 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
         /// The only unit with level "3005", the same level the vital-sign variables use; the others
         /// are at "-1".
         /// </summary>
-        public static Field HeartTemp = new Field { BIG_id = 0, name = "ударов в минуту", level = "3005", id = "797", lib = "56", ValueLib = 106 };
+        public static Field BeatsPerMinute = new Field { BIG_id = 0, name = "ударов в минуту", level = "3005", id = "797", lib = "56", ValueLib = 106 };
         public static Field Percent = new Field { BIG_id = 0, name = "Процент", level = "-1", id = "99", lib = "56", ValueLib = 106 };
     }
 }
