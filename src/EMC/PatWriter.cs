@@ -48,14 +48,6 @@ namespace UMKBRequests.EMC
                 {
                     als += " " + a1.message;
                 }
-                else
-                {
-                    ulong rr = 0;
-
-                    if (ulong.TryParse(pe1.id, out rr))
-                    {
-                    }
-                }
             }
             return (answ);
         }
@@ -67,21 +59,20 @@ namespace UMKBRequests.EMC
         /// </summary>
         public ResponseCrObj CreatePatientMod(CrObj Oo, string KeyMod, string URL,  out string id)
         {
-            UMKB_Packet umkb1 = new UMKB_Packet("https://cs.modelhost.example/api/umkb/modeling");
-            umkb1 = new UMKB_Packet(KeyMod);
+            UMKB_Packet umkb1 = new UMKB_Packet(KeyMod);
             umkb1.mode = 1;
             umkb1.cache = true;
 
             int i = 0;
 
-            ulong pcr = 0;
-            ulong papp = 0;
+            ulong creatorId = 0;
+            ulong userId = 0;
             
-            UInt32[] cid = new UInt32[2];
-            UInt32[] pid = new UInt32[2];
+            UInt32[] userLibId = new UInt32[2];
+            UInt32[] creatorLibId = new UInt32[2];
 
-            UMKB_Field Patient = null;
-            UMKB_Field pcreator = null;
+            UMKB_Field creator = null;
+            UMKB_Field creatorLink = null;
             UMKB_Field PatientRec = null;
             UMKB_Field recLink = null;
             UError error = new UError();
@@ -90,44 +81,36 @@ namespace UMKBRequests.EMC
             {
                 // By the way it is used, element 0 of the result is the lib number and element 1
                 // is the id within that lib.
-                if (ulong.TryParse(Oo.creator, out pcr)) pid = IdLib.GetLibId(pcr);
+                if (ulong.TryParse(Oo.creator, out creatorId)) creatorLibId = IdLib.GetLibId(creatorId);
             }
             if (Oo.userid != null)
             {
-                if (ulong.TryParse(Oo.userid, out papp)) cid = IdLib.GetLibId(papp);
+                if (ulong.TryParse(Oo.userid, out userId)) userLibId = IdLib.GetLibId(userId);
             }
-            // pcr stays 0 when creator is null, unparsable or "0". In that case a new lib 120
+            // creatorId stays 0 when creator is null, unparsable or "0". In that case a new lib 120
             // creator is built, named from username and linked back to the user.
-            if (pcr == 0)
+            if (creatorId == 0)
             {
-                Patient = new UMKB_Field(null, null, null, null, null, 120, 952, ref i, out error);
-                var child1 = Patient.CrChildName(Oo.username, "name", "ru");
+                creator = new UMKB_Field(null, null, null, null, null, EDConsts.docLib, 952, ref i, out error);
+                var child1 = creator.CrChildName(Oo.username, "name", "ru");
 
-                pcreator = Patient.BelAddInverse((UInt32)cid[1], null, (UInt16)cid[0], 920, 9112, ref i, out error);
-                umkb1.modeling.AddRange(new List<UMKB_Field>(){ Patient, pcreator, child1});
+                creatorLink = creator.BelAddInverse(userLibId[1], null, (UInt16)userLibId[0], 920, 9112, ref i, out error);
+                umkb1.modeling.AddRange(new List<UMKB_Field>(){ creator, creatorLink, child1});
             }
 
-            PatientRec = new UMKB_Field(null, null, null, null, null, 119, 3001, ref i, out error);
+            PatientRec = new UMKB_Field(null, null, null, null, null, EDConsts.patLib, 3001, ref i, out error);
 
 
             // With a new creator, the record is linked to the creator in the same packet.
             // Otherwise it is linked by id to the existing creator.
-            if (pcr == 0)
+            if (creatorId == 0)
             {
-                recLink = umkb1.BelCreateBetween(Patient, PatientRec, "9113",97, ref i, null);
+                recLink = umkb1.BelCreateBetween(creator, PatientRec, "9113",97, ref i, null);
             }
             else
             {
 
-                recLink = PatientRec.BelAddInverse((UInt32)pid[1], null, (UInt16)pid[0], 97, 9113, ref i, out error);
-            }
-            if (Oo.creator != null)
-            {
-                if (ulong.TryParse(Oo.creator, out pcr))
-                {
-                    
-
-                }
+                recLink = PatientRec.BelAddInverse(creatorLibId[1], null, (UInt16)creatorLibId[0], 97, 9113, ref i, out error);
             }
 
 
@@ -138,9 +121,9 @@ namespace UMKBRequests.EMC
 
             // Null and empty strings are both skipped, so the service receives no blank
             // attributes.
-            if ((Oo.fio != null)&&(Oo.fio!=String.Empty)) umkb1.modeling.Add(PatientRec.AddNewVarcharTo(Oo.fio, null, "full_name",119));
-            if ((Oo.email != null) && (Oo.email != String.Empty)) umkb1.modeling.Add(PatientRec.AddNewVarcharTo(Oo.email, null, "email", 119));
-            if ((Oo.snils != null) && (Oo.snils != String.Empty)) umkb1.modeling.Add(PatientRec.AddNewVarcharTo((Oo.snils != null) ? Oo.snils : "", null, "snils", 119));
+            if ((Oo.fio != null)&&(Oo.fio!=String.Empty)) umkb1.modeling.Add(PatientRec.AddNewVarcharTo(Oo.fio, null, "full_name", EDConsts.patLib));
+            if ((Oo.email != null) && (Oo.email != String.Empty)) umkb1.modeling.Add(PatientRec.AddNewVarcharTo(Oo.email, null, "email", EDConsts.patLib));
+            if ((Oo.snils != null) && (Oo.snils != String.Empty)) umkb1.modeling.Add(PatientRec.AddNewVarcharTo(Oo.snils, null, "snils", EDConsts.patLib));
 
             // bdate is read as milliseconds since 1970-01-01.
             if (Oo.bdate.HasValue)
@@ -152,7 +135,7 @@ namespace UMKBRequests.EMC
 
             // Only links into libs 121 or 120 are attached. Unparsable ids and other libs are
             // dropped without error.
-            List<ushort> al = new List<ushort> {121,120 };
+            List<ushort> al = new List<ushort> { EDConsts.lpuLib, EDConsts.docLib };
 
             if (Oo.links!=null)
             {
@@ -233,7 +216,7 @@ namespace UMKBRequests.EMC
         /// </summary>
         public static DateTime Int64ToDateTime(Int64 theDate)
         {
-            DateTime dt = new DateTime(1970, 1, 1,0,0,0,0).AddMilliseconds((double)theDate);
+            DateTime dt = new DateTime(1970, 1, 1,0,0,0,0).AddMilliseconds(theDate);
             return dt.ToLocalTime();
         }
 
