@@ -27,8 +27,7 @@ namespace UMKBRequests
       try
       {
         // If the answer is empty or null, this can yield null rather than an alert.
-        var resp = JsonConvert.DeserializeObject<UMKBNeedStuff.Responses.UMKB.ResponseGetNamesMoreDB>(r.Answer);
-        return resp;
+        return JsonConvert.DeserializeObject<UMKBNeedStuff.Responses.UMKB.ResponseGetNamesMoreDB>(r.Answer);
       }
       catch (Exception t)
       {

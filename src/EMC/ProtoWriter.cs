@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UMKBRequests.EMC;
 using MongoDB.Bson;
 using MongoDB.Driver;
 using UMKBRequests.EMC.Requests;
@@ -27,9 +26,7 @@ namespace UMKBRequests.EMC
                 {
                     if (protocols[i]._id == null || protocols[i]._id == string.Empty)
                     {
-                        string new_id = ObjectId.GenerateNewId().ToString();
-                        id_list[i] = new_id;
-                        protocols[i]._id = new_id;
+                        protocols[i]._id = ObjectId.GenerateNewId().ToString();
                     }
                     id_list[i] = protocols[i]._id;
                 }

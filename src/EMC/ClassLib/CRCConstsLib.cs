@@ -56,8 +56,7 @@ namespace UMKBRequests.EMC.ClassLib
         public static ulong GetID(string Key)
         {
             ulong res = 0;
-            bool rr= ProtoTypeIds.TryGetValue(Key, out res);
-            if (rr==false) { return 0; }
+            if (!ProtoTypeIds.TryGetValue(Key, out res)) { return 0; }
             return res;
 
 
@@ -68,8 +67,7 @@ namespace UMKBRequests.EMC.ClassLib
             ulong ugid = 0;
             if (UInt64.TryParse(val, out ugid))
             {
-                ulong rems = ugid % 10000000;
-                return rems;
+                return ugid % 10000000;
             }
             return null;
         }
@@ -83,8 +81,7 @@ namespace UMKBRequests.EMC.ClassLib
             if (UInt64.TryParse(val, out ugid))
             {
                 ulong rems = ugid % 10000;
-                ulong fe = (ugid - rems) / 10000;
-                return fe;
+                return (ugid - rems) / 10000;
             }
             return null;
         }

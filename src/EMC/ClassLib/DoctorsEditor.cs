@@ -30,7 +30,7 @@ namespace UMKBRequests.EMC.ClassLib
            };
 
         /// <summary>
-        /// EnterData USER and Parse Recive status form here 
+        /// Sends the doctor's profile fields as one modelling packet and reports the outcome.
         /// </summary>
         public static Alert EditDoc(DoctorModel DM, string Key, int? user)
         {
@@ -48,27 +48,27 @@ namespace UMKBRequests.EMC.ClassLib
             {
                 if (DM.fio != null)
                 {
-                    UM.modeling.Add(MakeSat("fio", DM.fio, id, 120));
+                    UM.modeling.Add(MakeSat("fio", DM.fio, id, EDConsts.docLib));
                 }
                 if (DM.fname != null)
                 {
-                    UM.modeling.Add(MakeSat("fname", DM.fname, id, 120));
+                    UM.modeling.Add(MakeSat("fname", DM.fname, id, EDConsts.docLib));
                 }
                 if (DM.lname != null)
                 {
-                    UM.modeling.Add(MakeSat("lname", DM.lname, id, 120));
+                    UM.modeling.Add(MakeSat("lname", DM.lname, id, EDConsts.docLib));
                 }
                 if (DM.patronymic != null)
                 {
-                    UM.modeling.Add(MakeSat("patronymic", DM.patronymic, id, 120));
+                    UM.modeling.Add(MakeSat("patronymic", DM.patronymic, id, EDConsts.docLib));
                 }
                 if (DM.sex != null)
                 {
-                    UM.modeling.Add(MakeSat("sex", DM.sex, id, 120));
+                    UM.modeling.Add(MakeSat("sex", DM.sex, id, EDConsts.docLib));
                 }
                 if (DM.snils != null)
                 {
-                    UM.modeling.Add(MakeSat("snils", DM.snils, id, 120));
+                    UM.modeling.Add(MakeSat("snils", DM.snils, id, EDConsts.docLib));
                 }
                 if (DM.diploms != null)
                 {
@@ -80,7 +80,7 @@ namespace UMKBRequests.EMC.ClassLib
                         foreach (var ss in rn)
                         {
                             if (ss != null)
-                                UM.modeling.Add(MakeSat("diploms", ss, id, 120));
+                                UM.modeling.Add(MakeSat("diploms", ss, id, EDConsts.docLib));
                         }
                     }
                 }
@@ -92,7 +92,7 @@ namespace UMKBRequests.EMC.ClassLib
                         foreach (var ss in rn)
                         {
                             if (ss != null)
-                                UM.modeling.Add(MakeSat("licenses", ss, id, 120));
+                                UM.modeling.Add(MakeSat("licenses", ss, id, EDConsts.docLib));
                         }
                     }
                 }
@@ -104,7 +104,7 @@ namespace UMKBRequests.EMC.ClassLib
                         foreach (var ss in rn)
                         {
                             if (ss != null)
-                                UM.modeling.Add(MakeSat("emails", ss, id, 120));
+                                UM.modeling.Add(MakeSat("emails", ss, id, EDConsts.docLib));
                         }
                     }
                 }
@@ -116,7 +116,7 @@ namespace UMKBRequests.EMC.ClassLib
                         foreach (var ss in rn)
                         {
                             if (ss != null)
-                                UM.modeling.Add(MakeSat("phone", ss, id, 120));
+                                UM.modeling.Add(MakeSat("phone", ss, id, EDConsts.docLib));
                         }
                     }
                 }

@@ -28,7 +28,7 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
                 master_id = "1", lib = 100, action = "add", model = "names", weight = "0", text = "Организация777"
             });
 
-            UMKB_Packet qq = new UMKB_Packet
+            UMKB_Packet packet = new UMKB_Packet
             {
                 key = "YOUR_API_KEY",
                 modeling = fields,
@@ -37,7 +37,7 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
 
             string jsonString;
             // Printed copy only; the sent body is serialised again below with the same settings.
-            jsonString = JsonConvert.SerializeObject(qq, Newtonsoft.Json.Formatting.Indented);
+            jsonString = JsonConvert.SerializeObject(packet, Newtonsoft.Json.Formatting.Indented);
 
             Console.WriteLine("\n --- Запрос --- ");
             Console.WriteLine(jsonString);
@@ -51,7 +51,7 @@ namespace UMKBRequests.Modelling.U_AUD_Lib
 
                     // Header must be set before UploadData so the service reads the body as JSON.
                     client.Headers["content-type"] = "application/json";
-                    var bytesrequest = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(qq, Newtonsoft.Json.Formatting.Indented));
+                    var bytesrequest = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(packet, Newtonsoft.Json.Formatting.Indented));
                     response = client.UploadData(url, "post", bytesrequest);
                     // Reply bytes are decoded as UTF-8, matching the encoding of the request.
                     result = Encoding.UTF8.GetString(response);
